@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class HozirontalScrollNap : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses AbstractBullet's behaviour unchanged.
+/// </summary>
+public class RayBullet : AbstractBullet
+{
+	
+}
