@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BoomBoxFactory : BoxFactory
+{
+    public static BoomBoxFactory Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+}

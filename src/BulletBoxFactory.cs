@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BulletBoxFactory : BoxFactory
+{
+    public static BulletBoxFactory Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+}
