@@ -34,6 +34,15 @@ namespace UnityEngine
         /// <summary>Stands in for the build settings: the builder that makes the named scene.</summary>
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
+        /// <summary>Takes a built hierarchy out of the scene as an asset to clone: it gets no messages and is not found.</summary>
+        public static GameObject Prefab(GameObject root)
+        {
+            root.prefab = true;
+            objects.Remove(root);
+            foreach (Transform child in root.transform.children) Prefab(child.gameObject);
+            return root;
+        }
+
         internal static void RequestScene(string name)
         {
             if (scenes.ContainsKey(name)) sceneToLoad = name;
