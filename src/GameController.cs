@@ -510,6 +510,7 @@ public class GameController : MonoBehaviour
     void LoadGame(GameSave gameSave)
     {
         IsPlayerTurn = true;
+        isPause = false;
         firstContinue = gameSave.firstContinue;
         grid.Load(gameSave.boxList);
 

@@ -340,7 +340,7 @@ public class Grid : MonoBehaviour
 
     /// <summary>
     /// Expects at least MAX_X * MAX_Y entries in GetBoxList's order; fewer throws on indexing. Ice
-    /// turns and currentWave are not restored here.
+    /// turns and currentWave are not restored here; each enemy keeps its AppearWave.
     /// </summary>
     public void Load(List<SaveBox> boxList)
     {
@@ -365,6 +365,7 @@ public class Grid : MonoBehaviour
 
                         EnemyBox enemy = (EnemyBox)box;
                         enemy.SetHealth(data.CurrentHealth, data.HealthMax, data.CurrentHealthBarColor);
+                        enemy.AppearWave = data.AppearWave;
                         // Recovers the health multiplier through integer division, e.g. 10 / (4 +
                         // 1) = 2.
                         int value = data.HealthMax / (data.AppearWave + 1);

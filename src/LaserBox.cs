@@ -28,6 +28,7 @@ public class LaserBox : Box
     }
     public void SetHorizontal(bool isHorizontal)
     {
+        this.isHorizontal = isHorizontal;
         if (isHorizontal)
         {
             Direction.rotation = Quaternion.Euler(0, 0, 90);

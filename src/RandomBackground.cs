@@ -34,6 +34,7 @@ public class RandomBackground : MonoBehaviour
         // entry.
         if (index < 0 || index >= backgrounds.Count)
             throw new System.Exception("background index out range: " + index);
+        backgroundIndex = index;
         backgroundRender.sprite = backgrounds[index].BackGround;
         roundgroundRender.sprite = backgrounds[index].RoundGround;
     }
