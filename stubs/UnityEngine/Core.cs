@@ -146,7 +146,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour b) Engine.EnabledChanged(b);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

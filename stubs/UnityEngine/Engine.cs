@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the scene's objects, messages found by name,
 // activation, coroutines, cloning, destroys and scene loads, one fixed frame at a time.
-// The host drives it (RegisterScene, Frame, Run); the rest of the stand-in calls into it.
+// The host drives it (RegisterScene, Prefab, Frame, Restart, Quit); the rest of the stand-in calls into it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,11 +67,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in Behaviours(false)) Send(b, "OnApplicationQuit");
             PlayerPrefs.Save();
-        }
-
-        public static void Run(float seconds)
-        {
-            for (int i = Mathf.RoundToInt(seconds / Step); i > 0; i--) Frame();
         }
 
         /// <summary>Physics, Start, Update, coroutines, tweens, then destroys and a scene load.</summary>

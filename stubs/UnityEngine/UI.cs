@@ -49,7 +49,6 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position;
     }
 
     public interface IDragHandler
