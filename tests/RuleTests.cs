@@ -85,7 +85,7 @@ public class RuleTests
         Assert.Equal(new HashSet<int> { 1, 2 }, late);
         config.x3Enemy.appearIndex = 45;
         Assert.Equal(3, config.GetXHealth(45));
-        Assert.Equal(1, config.GetXHealth(45) == 3 ? 0 : 1);
+        Assert.NotEqual(3, config.GetXHealth(45));
 
         Assert.Equal("x3enemy1", config.Get3Graphics(4, 3).name);
         Assert.Equal("enemy0", config.Get3Graphics(23, 1).name);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Purchases, the leaderboard's scene neighbours SaveGame and CoinShop.</summary>
+/// <summary>Purchases and the SaveGame and CoinShop scenes.</summary>
 public class ShopTests
 {
     [Fact]
