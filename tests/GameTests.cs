@@ -251,7 +251,7 @@ public class GameTests
         foreach (Box box in Grid.Instance.boxGrid)
         {
             text += box == null ? "." : box.BoxType + (box is EnemyBox e ? e.Health + "/" + e.HealthMax + e.GetHealthBarColor() + e.Graphic.sprite : "")
-                + (box is LaserBox l ? l.isHorizontal + "" + l.transform.GetChild(2).rotation.eulerAngles : "") + ";";
+                + (box is LaserBox l ? l.isHorizontal + "" + World.Get<Transform>(l, "Direction").rotation.eulerAngles : "") + ";";
         }
         Player p = game.player;
         return text + p.transform.position + p.CurrentBulletNumber + p.playerType + game.Score + "/" + game.CurrentWave + "/" + game.skillOneCoin + "/"
