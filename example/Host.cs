@@ -36,7 +36,7 @@ public static class Host
                 break;
             case "scene":
                 MGSceneManager.LoadScene(argument);
-                Frames(1);
+                Frames(2);
                 break;
             case "board":
                 print(Board());
