@@ -13,8 +13,7 @@ public static class Host
     public static void Start()
     {
         Scenes.Register();
-        MGSceneManager.LoadScene(MGSceneManager.GAME_PLAY_SCENE);
-        Frames(1);
+        Load(MGSceneManager.GAME_PLAY_SCENE);
     }
 
     /// <summary>Runs one command; false for quit.</summary>
@@ -35,8 +34,7 @@ public static class Host
                 Wait(float.Parse(argument, CultureInfo.InvariantCulture));
                 break;
             case "scene":
-                MGSceneManager.LoadScene(argument);
-                Frames(2);
+                Load(argument);
                 break;
             case "board":
                 print(Board());
@@ -48,6 +46,13 @@ public static class Host
                 break;
         }
         return true;
+    }
+
+    /// <summary>The engine loads a scene at the end of a frame and starts its scripts on the next.</summary>
+    static void Load(string scene)
+    {
+        MGSceneManager.LoadScene(scene);
+        Frames(2);
     }
 
     public static void Frames(int count)

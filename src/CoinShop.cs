@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The coin shop scene: sets each item up with the coin pack of the same index and buys the pack
+/// that is clicked.
+/// </summary>
 public class CoinShop : MonoBehaviour
 {
     [SerializeField]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -82,21 +81,11 @@ public static class World
 
     public static T Get<T>(object target, string field)
     {
-        return (T)Find(target, field).GetValue(target);
+        return (T)Scenes.Field(target, field).GetValue(target);
     }
 
     public static void Set(object target, string field, object value)
     {
-        Find(target, field).SetValue(target, value);
-    }
-
-    static FieldInfo Find(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(field);
+        Scenes.Field(target, field).SetValue(target, value);
     }
 }
