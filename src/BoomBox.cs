@@ -21,6 +21,7 @@ public class BoomBox : Box
     public override void OnEnable()
     {
         base.OnEnable();
+        isUsing = false;
         GetComponent<Collider2D>().enabled = true;
         Shadow.SetActive(true);
     }

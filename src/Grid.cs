@@ -63,8 +63,8 @@ public class Grid : MonoBehaviour
         if (iceTurn >= 0)
         {
             // While frozen, MoveDown never runs, so OnMoveBoxEnd is raised here instead to end the
-            // turn.
-            if (OnMoveBoxEnd != null)
+            // turn; on the last ice turn MoveDown runs and raises it.
+            if (iceTurn > 0 && OnMoveBoxEnd != null)
             {
                 OnMoveBoxEnd();
             }

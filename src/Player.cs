@@ -256,16 +256,15 @@ public class Player : MonoBehaviour
 
 
     /// <summary>
-    /// Resets to the normal gun before stopping its coroutines, so a special gun's running volley
-    /// is not the one stopped.
+    /// Stops the running volley of the gun in hand, then resets to the normal gun.
     /// </summary>
     public void StopAll()
     {
         Debug.LogWarning("StopAll");
+        mGun.StopSpawnBullet();
         mGun = NormalGun;
         playerIllusion.position = transform.position;
         isSpawning = false;
         StopAllCoroutines();
-        mGun.StopSpawnBullet();
     }
 }

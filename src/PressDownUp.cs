@@ -38,10 +38,9 @@ public class PressDownUp : EventTrigger
 
         Debug.Log("Mouse UP!");
         isDown = false;
-        StopAllCoroutines();
-        // The coroutine runs up to its first yield before the next line executes.
-        StartCoroutine(ResetScaleRoutine());
         Time.timeScale = 1f;
+        StopAllCoroutines();
+        StartCoroutine(ResetScaleRoutine());
     }
 
 

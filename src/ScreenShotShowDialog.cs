@@ -24,8 +24,9 @@ public class ScreenShotShowDialog : MonoBehaviour
     {
         screenImage.sprite = image.sprite;
         gameObject.SetActive(true);
-        // Kills running tweens so a quick second tap does not stack animations.
-        transform.DOKill();
+        // Completes running tweens so a quick second tap does not stack animations and starts from
+        // the resting scale and position.
+        transform.DOKill(true);
         float durationTime = 0.5f;
 
         var rect = image.GetComponent<RectTransform>();

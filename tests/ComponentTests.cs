@@ -54,8 +54,8 @@ public class ComponentTests
         Host.Wait(0.5f);
         Assert.True(Time.timeScale > 1.4f);
         press.OnPointerUp(null);
-        Assert.Equal(1, Time.timeScale);
-        Host.Wait(1);
+        Assert.Equal(0.5f, Time.timeScale);
+        Host.Wait(1.5f);
         Assert.Equal(1, Time.timeScale);
     }
 

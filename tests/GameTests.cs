@@ -127,6 +127,18 @@ public class GameTests
         World.Until(() => World.Bullets().Count == 0 && game.IsPlayerTurn, 0.8f);
         Assert.Equal(2, game.Score);
         Assert.False(game.player.isSpawning);
+
+        // A recall stops the special gun's volley too.
+        GameInfo.MCoin.Value = 100;
+        World.Press("SkillTwoButton");
+        Host.Shoot(60);
+        Host.Wait(0.25f);
+        World.Press("CallBackButton");
+        World.Until(() => World.Bullets().Count == 0 && game.IsPlayerTurn, 0.8f);
+        Host.Wait(1);
+        Assert.Empty(World.Bullets());
+        Assert.Equal(3, game.Score);
+        Assert.False(game.player.IsUsingSpecialSkill);
     }
 
     [Fact]

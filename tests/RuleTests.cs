@@ -99,6 +99,8 @@ public class RuleTests
         World.Board((1, 4, BoxType.Enemy, 5));
         Grid grid = Grid.Instance;
         grid.MakeIce(3);
+        int turnEnds = 0;
+        grid.OnMoveBoxEnd += () => turnEnds++;
         Host.Wait(0.5f);
         Assert.True(grid.boxGrid[1, 4].Ice.activeSelf);
         int wave = grid.currentWave;
@@ -115,6 +117,7 @@ public class RuleTests
         Assert.Equal(wave + 1, grid.currentWave);
         Host.Wait(1);
         Assert.NotNull(grid.boxGrid[1, 3]);
+        Assert.Equal(3, turnEnds);
     }
 
     [Fact]

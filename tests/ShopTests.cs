@@ -50,6 +50,8 @@ public class ShopTests
         Host.Frames(1);
         Assert.Contains("[Analytics] view SaveGame", World.Log.ToString());
         Assert.True(dialog.transform.localScale.x < 0.5f);
+        // A second tap while it opens starts again from the resting scale and position.
+        World.Press("Thumbnail2");
         Host.Wait(0.6f);
         Assert.Equal(Vector3.one, dialog.transform.localScale);
         Assert.Equal(Vector3.zero, dialog.transform.localPosition);

@@ -159,10 +159,13 @@ namespace DG.Tweening
             return new Tweener(r, () => new Vector3(r.color.a, 0, 0), v => r.color = new Color(r.color.r, r.color.g, r.color.b, v.x), new Vector3(endValue, 0, 0), duration);
         }
 
-        /// <summary>Kills the tweens of this component and of its transform, without their OnComplete.</summary>
-        public static int DOKill(this Component target)
+        /// <summary>
+        /// Kills the tweens of this component and of its transform; with complete, each first jumps to
+        /// its end and calls its OnComplete.
+        /// </summary>
+        public static int DOKill(this Component target, bool complete = false)
         {
-            return TweenManager.Kill(target);
+            return TweenManager.Kill(target, complete);
         }
     }
 
@@ -193,12 +196,13 @@ namespace DG.Tweening.Core
             tweens.RemoveAll(t => t.killed);
         }
 
-        internal static int Kill(Component target)
+        internal static int Kill(Component target, bool complete)
         {
             int count = 0;
-            foreach (Tweener tween in tweens)
+            foreach (Tweener tween in tweens.ToArray())
             {
                 if (tween.killed || tween.target != target && tween.target != target.transform) continue;
+                if (complete) tween.Update(float.MaxValue);
                 tween.killed = true;
                 count++;
             }
