@@ -43,7 +43,7 @@ public abstract class Box : MonoBehaviour
 	public IEnumerator MoveUp(int step)
 	{
 		if (!gameObject.activeInHierarchy)
-			yield break; ;
+			yield break;
 		grid.boxGrid[x, y] = null;
 		y += step;
 		yield return StartCoroutine(MoveDownRoutine(-step, 50f));

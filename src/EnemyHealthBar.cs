@@ -23,7 +23,7 @@ public class EnemyHealthBar : MonoBehaviour
     public void DisplayEnemyHealthBar(int Health, int HealthMax)
     {
         healthText.text = Health.ToString();
-        float healthPercent = (float)Health / (float)HealthMax;
+        float healthPercent = (float)Health / HealthMax;
         foreGroundHealthBar.localScale = new Vector3(healthPercent, 1, 1);
     }
 

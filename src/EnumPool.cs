@@ -69,7 +69,7 @@ public class EnumPool<Enum, T> : MonoBehaviour where T : MonoBehaviour
     private T CreateGameObject(Enum mEnum)
     {
         GameObject prefab = poolDiction[mEnum].prefab;
-        GameObject gameObject = Instantiate(prefab) as GameObject;
+        GameObject gameObject = Instantiate(prefab);
         gameObject.transform.SetParent(this.transform);
         return gameObject.GetComponent<T>();
     }

@@ -288,8 +288,7 @@ public class Grid : MonoBehaviour
     /// </summary>
     public float GetRowY(int row)
     {
-        float y = transform.position.y + row * CellSize;
-        return y;
+        return transform.position.y + row * CellSize;
     }
 
     /// <summary>

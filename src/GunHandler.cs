@@ -50,9 +50,7 @@ public class XBulletGun : NormalGun
     public override void SetUpShootTurnNumber()
     {
         // Rounded up, so 5 bullets at 1.5 give ceil(7.5) = 8 turns.
-        var temp = player.CurrentBulletNumber * XBullet;
-        var tempInt = Mathf.CeilToInt(temp);
-        ShootTurnNumber = tempInt;
+        ShootTurnNumber = Mathf.CeilToInt(player.CurrentBulletNumber * XBullet);
     }
 }
 

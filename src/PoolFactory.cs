@@ -37,7 +37,7 @@ public abstract class PoolFactory<T> : MonoBehaviour where T : MonoBehaviour
 
     private T CreateGameObject()
     {
-        GameObject gameObject = Instantiate(instacePrefab) as GameObject;
+        GameObject gameObject = Instantiate(instacePrefab);
         gameObject.transform.SetParent(this.transform);
         return gameObject.GetComponent<T>();
     }

@@ -9,7 +9,7 @@ public class ScaleWidthCamera : MonoBehaviour
     {
         // Fixes the world width at targetWidth pixels. At 1080x1920, height is 1138, so the size
         // is 5.69 units.
-        int targetHeight = Mathf.RoundToInt(((float) targetWidth / (float) Screen.width) * Screen.height);
+        int targetHeight = Mathf.RoundToInt(((float) targetWidth / Screen.width) * Screen.height);
         GetComponent<Camera>().orthographicSize = targetHeight / pixelToUnit / 2.0f;
 
     }

@@ -48,7 +48,7 @@ public class SkillOne : MonoBehaviour
     {
         // The fill drains from 1 to 0 as charge builds; with CoolDownCount 10 and 4 spawns it
         // shows 0.6.
-        coolDownImage.fillAmount = ((float)1 - ((float)currentWave / (float)CoolDownCount));
+        coolDownImage.fillAmount = 1f - (float)currentWave / CoolDownCount;
     }
 
     public bool MoveAuto()

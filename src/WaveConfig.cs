@@ -286,8 +286,7 @@ public class WaveConfig : ScriptableObject
     {
         // The sprite changes every DistanceChangeSprite waves and wraps. With 5 and 4 sprites,
         // wave 23 gives 23/5 = 4, so index 0.
-        int tempIndex = (wave / DistanceChangeSprite);
-        int index = tempIndex % enemySprites.Count;
+        int index = (wave / DistanceChangeSprite) % enemySprites.Count;
         return enemySprites[index];
     }
 
