@@ -26,8 +26,8 @@ public abstract class Box : MonoBehaviour
 		this.y = y;
 
 		Vector2 gridPosition = grid.transform.position;
-		float posX = x * 1.0f + 0.5f;
-		float posY = y * 1.0f + 0.5f;
+		float posX = x * Grid.CellSize + 0.5f;
+		float posY = y * Grid.CellSize + 0.5f;
 		transform.position = gridPosition + new Vector2(posX, posY);
 	}
 
@@ -57,7 +57,7 @@ public abstract class Box : MonoBehaviour
 			yield break;
 		}
 		grid.boxGrid[x, y] = this;
-		float Range = downStep * 1.0f;
+		float Range = downStep * Grid.CellSize;
 
 		Vector3 newPos = transform.position - new Vector3(0, Range, 0);
 		while (Vector3.Distance(newPos, transform.position) > 0.0001f)

@@ -77,7 +77,7 @@ public class Bullet : AbstractBullet
             return;
         }
 
-        if (col.gameObject.CompareTag("Wall"))
+        if (col.gameObject.CompareTag(TAGS.Wall))
         {
             collisionWallNumber += 1;
             if (collisionWallNumber > MAX_COLLISION_WALL)

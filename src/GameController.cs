@@ -549,7 +549,7 @@ public class GameController : MonoBehaviour
 
     void ClearBulletBoxEarned()
     {
-        GameObject[] bulletBoxes = GameObject.FindGameObjectsWithTag("BulletBox");
+        GameObject[] bulletBoxes = GameObject.FindGameObjectsWithTag(TAGS.BulletBox);
         foreach (var bulletBox in bulletBoxes)
         {
             if (!bulletBox.GetComponent<Collider2D>().enabled)

@@ -9,8 +9,8 @@ public class MaxDamageGun : BaseGun
     public int MaxBullet = 3;
     public override void SetUpShootTurnNumber()
     {
-        // Fixed at three, independent of the player's bullet count.
-        ShootTurnNumber = 3;
+        // Fixed at MaxBullet, independent of the player's bullet count.
+        ShootTurnNumber = MaxBullet;
     }
     public override void ShootTurn(Vector2 velocity)
     {

@@ -37,7 +37,7 @@ public class LoadDialog : MonoBehaviour
     {
         if (!IsResume)
         {
-            MGSceneManager.LoadScene("StartGame");
+            MGSceneManager.LoadScene(MGSceneManager.START_GAME_SCENE);
         }
         else
         {

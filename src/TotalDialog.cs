@@ -58,11 +58,11 @@ public class TotalDialog : MonoBehaviour
 		MGInApp.Instance.BuyRemoveAds();
 	}
 	void OnCoinShopButtonClicked () {
-		MGSceneManager.LoadScene("CoinShop");
+		MGSceneManager.LoadScene(MGSceneManager.COIN_SHOP);
 	}
 
 	void OnRankButtonClicked () {
-		Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
+		Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById(MGGooglePlayservice.LEADERBOARD_ID);
 	}
 
 	void OnX2ButtonClicked () {
@@ -72,11 +72,11 @@ public class TotalDialog : MonoBehaviour
 	void OnResetButtonClicked () {
 		// Hidden before the load so its OnDisable removes the reward handler first.
 		gameObject.SetActive(false);
-		MGSceneManager.LoadScene("GamePlay");
+		MGSceneManager.LoadScene(MGSceneManager.GAME_PLAY_SCENE);
         if(ADManager.Instance != null ) ADManager.Instance.ShowInterstitialAd();
 	}
 	void OnMenuButtonClicked () {
-		MGSceneManager.LoadScene("StartGame");
+		MGSceneManager.LoadScene(MGSceneManager.START_GAME_SCENE);
         if(ADManager.Instance != null)  ADManager.Instance.ShowInterstitialAd();
 	}
 

@@ -65,8 +65,8 @@ public class WaveConfig : ScriptableObject
     {
         // A row is always six slots, each given an instance so later boxType checks never hit
         // null.
-        BoxTypeWrapper[] boxs = new BoxTypeWrapper[6];
-        for (int i = 0; i < 6; i++)
+        BoxTypeWrapper[] boxs = new BoxTypeWrapper[Grid.MAX_X];
+        for (int i = 0; i < Grid.MAX_X; i++)
         {
             boxs[i] = new BoxTypeWrapper();
         }
