@@ -142,7 +142,7 @@ public class GameController : MonoBehaviour
                 skillOneCoin += upSkillOneCoin;
 
                 int count = ++GameInfo.MUsedSKillOne.Value;
-                MGGooglePlayservice.Instance.PostUsedKillOneNumber(count);
+                MGGooglePlayservice.Instance.PostUsedSkillOneNumber(count);
             }
         }
         else
@@ -169,7 +169,7 @@ public class GameController : MonoBehaviour
                 skillTwoCoin += upSkillTwoCoin;
 
                 int count = ++GameInfo.MUsedSkillTwo.Value;
-                MGGooglePlayservice.Instance.PostUsedKillTwoNumber(count);
+                MGGooglePlayservice.Instance.PostUsedSkillTwoNumber(count);
             }
         }
         else

@@ -123,7 +123,7 @@ public class Grid : MonoBehaviour
                     }
                     enemy.SetHealth(value, value, color);
                     enemy.AppearWave = wave;
-                    enemy.SetGraphic(waveConfig.Get3Graphics(wave, boxWrapper.xHealthEnemy));
+                    enemy.SetGraphic(waveConfig.GetEnemyGraphic(wave, boxWrapper.xHealthEnemy));
                     break;
                 case BoxType.Coin:
                     box = CoinBoxFactory.Instance.Create(this, x, y);
@@ -368,7 +368,7 @@ public class Grid : MonoBehaviour
                         // Recovers the health multiplier through integer division, e.g. 10 / (4 +
                         // 1) = 2.
                         int value = data.HealthMax / (data.AppearWave + 1);
-                        enemy.SetGraphic(waveConfig.Get3Graphics(data.AppearWave, value));
+                        enemy.SetGraphic(waveConfig.GetEnemyGraphic(data.AppearWave, value));
                         break;
                     case BoxType.Coin:
                         box = CoinBoxFactory.Instance.Create(this, x, y);

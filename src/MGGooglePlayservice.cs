@@ -56,12 +56,12 @@ public class MGGooglePlayservice : MonoBehaviour
         AndroidGoogleAnalytics.Instance.SendEvent("Event_Play_Game", "Choi_" + playedNumber + "_lan", "SO_LAN_CHOI", playedNumber);
     }
 
-    public void PostUsedKillOneNumber(int usedNumber)
+    public void PostUsedSkillOneNumber(int usedNumber)
     {
         // The same constant is used for category, action and label; only the value varies.
         AndroidGoogleAnalytics.Instance.SendEvent("USED_SKILL_ONE_NUMBER", "USED_SKILL_ONE_NUMBER", "USED_SKILL_ONE_NUMBER", usedNumber);
     }
-    public void PostUsedKillTwoNumber(int usedNumber)
+    public void PostUsedSkillTwoNumber(int usedNumber)
     {
         AndroidGoogleAnalytics.Instance.SendEvent("USED_SKILL_TWO_NUMBER", "USED_SKILL_TWO_NUMBER", "USED_SKILL_TWO_NUMBER", usedNumber);
     }

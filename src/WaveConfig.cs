@@ -265,7 +265,7 @@ public class WaveConfig : ScriptableObject
         return xhealth;
     }
 
-    public Sprite Get3Graphics(int wave, int xHealth)
+    public Sprite GetEnemyGraphic(int wave, int xHealth)
     {
         Sprite graphics;
         if(xHealth == 3)

@@ -87,9 +87,9 @@ public class RuleTests
         Assert.Equal(3, config.GetXHealth(45));
         Assert.NotEqual(3, config.GetXHealth(45));
 
-        Assert.Equal("x3enemy1", config.Get3Graphics(4, 3).name);
-        Assert.Equal("enemy0", config.Get3Graphics(23, 1).name);
-        Assert.Equal("enemy1", config.Get3Graphics(5, 2).name);
+        Assert.Equal("x3enemy1", config.GetEnemyGraphic(4, 3).name);
+        Assert.Equal("enemy0", config.GetEnemyGraphic(23, 1).name);
+        Assert.Equal("enemy1", config.GetEnemyGraphic(5, 2).name);
     }
 
     [Fact]
