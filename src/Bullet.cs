@@ -54,7 +54,6 @@ public class Bullet : AbstractBullet
 
     public Vector2 CurrentVelocity
     {
-        private set { }
         get { return rib.velocity; }
     }
 

@@ -56,7 +56,6 @@ public class EnemyBox : Box
     public bool IsDead
     {
         get { return Health <= 0; }
-        private set { }
     }
     public void SetGraphic(Sprite sprite)
     {

@@ -5,7 +5,4 @@ using UnityEngine;
 /// </summary>
 public class TestEnum : EnumPool<BoxType, Box>
 {
-    public TestEnum()
-    {
-    }
 }

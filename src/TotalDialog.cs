@@ -19,9 +19,6 @@ public class TotalDialog : MonoBehaviour
 	public Transform content;
 	public float DurationScale = 1.5f;
 
-	public TotalDialog () {
-	}
-
 	private void Start () {
 		RegisterListener();
 		// The reward button text is fixed at load and does not follow ADManager.recoin.

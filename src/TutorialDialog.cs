@@ -6,8 +6,6 @@ public class TutorialDialog : MonoBehaviour
 {
 	public List<Button> buttons;
 	int index;
-	public TutorialDialog () {
-	}
 
 	/// <summary>
 	/// Each enabling restarts the step count from the first button.
